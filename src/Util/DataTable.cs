@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Globalization;
 
 namespace SyreVik.Util
 {
@@ -28,6 +29,7 @@ namespace SyreVik.Util
 		{
 			StringReader sReader  = new StringReader(inAllText);
 			string read			  = sReader.ReadLine();
+			if(read == null) return;
 			
 			string[] columnName = read.Split(',');
 			for(int indexTmp=0;indexTmp<columnName.Length ; indexTmp++)
@@ -45,10 +47,9 @@ namespace SyreVik.Util
 				{ continue; }
 				
 				string[] splitArr = oneRecord.Split(new string[]{",","\r\n", "\r", "\n"}, StringSplitOptions.None);
-				// Rows with fewer fields than distinct column names are dropped; extra fields are
-				// ignored.
-				if(splitArr.Length<m_ColumnNameIndexMap.Count) continue;
-				string[] recordStrs = new string[m_ColumnNameIndexMap.Count];
+				// Rows with fewer fields than column names are dropped; extra fields are ignored.
+				if(splitArr.Length<columnName.Length) continue;
+				string[] recordStrs = new string[columnName.Length];
 				for(int indexTmp=0;indexTmp<recordStrs.Length ;indexTmp ++)
 				{
 					if(indexTmp < splitArr.Length)
@@ -81,7 +82,7 @@ namespace SyreVik.Util
 		{
 			string tmpString = GetData(inIndex,inColumnName);
 			float    tmpValue  = 0;
-			return tmpString==null ||  !float.TryParse(tmpString,out tmpValue ) ? 0:tmpValue;
+			return tmpString==null ||  !float.TryParse(tmpString,NumberStyles.Float|NumberStyles.AllowThousands,CultureInfo.InvariantCulture,out tmpValue ) ? 0:tmpValue;
 		}
 
 		
@@ -153,7 +154,7 @@ namespace SyreVik.Util
 		{
 			string tmpString = GetDataByIndex(inIndex,inColumnIndex);
 			float    tmpValue  = 0;
-			return tmpString==null ||  !float.TryParse(tmpString,out tmpValue ) ? 0:tmpValue;
+			return tmpString==null ||  !float.TryParse(tmpString,NumberStyles.Float|NumberStyles.AllowThousands,CultureInfo.InvariantCulture,out tmpValue ) ? 0:tmpValue;
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using SyreVik.Util;
 using Xunit;
@@ -54,6 +55,10 @@ namespace SyreVik.Tests
 			Assert.Equal(new[] { true, false, true }, new[] { rows[0].Enabled, rows[1].Enabled, rows[2].Enabled });
 			Assert.False(new DataTable("Enabled\nyes\n").CreateDataObjectByTable<Row>()[0].Enabled);
 			Assert.True(new DataTable("Enabled\ntrue\n").CreateDataObjectByTable<Row>()[0].Enabled);
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try { Assert.Equal(new[] { 2.5f, 2.5f }, new[] { new DataTable(Csv).GetFloatData(0, "Price"), new DataTable(Csv).CreateDataObjectByTable<Row>()[0].Price }); }
+			finally { CultureInfo.CurrentCulture = culture; }
 		}
 
 		[Fact]
