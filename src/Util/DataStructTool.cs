@@ -29,7 +29,7 @@ namespace SyreVik.Util
 			int tmpIndex = 1<< inIndex%4;
 			// Each character is parsed as one hex digit, so the string must contain only hex
 			// characters.
-			int isContainIndex = Convert.ToInt32(mBitString[cIndex].ToString(), 16);;
+			int isContainIndex = Convert.ToInt32(mBitString[cIndex].ToString(), 16);
 			
 			return (tmpIndex&isContainIndex)>0;
 		}
@@ -42,7 +42,7 @@ namespace SyreVik.Util
 			while(cIndex>=mBitString.Length){ mBitString.Append ('0'); }
 			
 			int tmpIndex 		= 1<< inIndex%4;
-			int isContainIndex	= Convert.ToInt32(mBitString[cIndex].ToString(), 16);;
+			int isContainIndex	= Convert.ToInt32(mBitString[cIndex].ToString(), 16);
 			isContainIndex |= tmpIndex;
 			// A single hex digit stays within 0-F, so the first character of ToString("X") is the
 			// whole value.
