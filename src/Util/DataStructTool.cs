@@ -29,9 +29,9 @@ namespace SyreVik.Util
 			int tmpIndex = 1<< inIndex%4;
 			// Each character is parsed as one hex digit, so the string must contain only hex
 			// characters.
-			int isContainIndex = Convert.ToInt32(mBitString[cIndex].ToString(), 16);
+			int digitValue = Convert.ToInt32(mBitString[cIndex].ToString(), 16);
 			
-			return (tmpIndex&isContainIndex)>0;
+			return (tmpIndex&digitValue)>0;
 		}
 		public void SetIndex( int inIndex)
 		{
@@ -42,11 +42,11 @@ namespace SyreVik.Util
 			while(cIndex>=mBitString.Length){ mBitString.Append ('0'); }
 			
 			int tmpIndex 		= 1<< inIndex%4;
-			int isContainIndex	= Convert.ToInt32(mBitString[cIndex].ToString(), 16);
-			isContainIndex |= tmpIndex;
+			int digitValue	= Convert.ToInt32(mBitString[cIndex].ToString(), 16);
+			digitValue |= tmpIndex;
 			// A single hex digit stays within 0-F, so the first character of ToString("X") is the
 			// whole value.
-			mBitString[cIndex]		= isContainIndex.ToString ("X") [0];
+			mBitString[cIndex]		= digitValue.ToString ("X") [0];
 		}
 	}
 	
@@ -80,9 +80,8 @@ namespace SyreVik.Util
 			if(cIndex>=Bytes.Count) return false;
 			
 			int tmpIndex		= 1<< inIndex%8;
-			int isContainIndex 	= Bytes[cIndex];
 			
-			return (tmpIndex&isContainIndex)>0;
+			return (tmpIndex&Bytes[cIndex])>0;
 		}
 		public void SetIndex( int inIndex)
 		{
