@@ -111,24 +111,24 @@ namespace SyreVik.Util
 				{
 					// T must have a public parameterless constructor, or this fails.
 					outTs[tmpRecord] = (T)targetType.GetConstructor(new Type[0] ).Invoke( new object[0] );
-					for( int filedIndex = 0 ; filedIndex< FieldInfoList.Count ; filedIndex++)
+					for( int fieldIndex = 0 ; fieldIndex< FieldInfoList.Count ; fieldIndex++)
 					{
-						FieldInfo filed = FieldInfoList[filedIndex];
-						if( filed.FieldType.Equals(typeof(string)) )
-							filed.SetValue( outTs[tmpRecord] , GetDataByIndex ( tmpRecord , FieldIndexList[filedIndex]));
-						else if( filed.FieldType.Equals(typeof(int)) )
-							filed.SetValue( outTs[tmpRecord] , GetIntDataByIndex ( tmpRecord , FieldIndexList[filedIndex]));
-						else if( filed.FieldType.Equals(typeof(float)) )
-							filed.SetValue( outTs[tmpRecord] , GetFloatDataByIndex ( tmpRecord , FieldIndexList[filedIndex]));
-						else if(filed.FieldType.Equals(typeof(bool)) )
+						FieldInfo field = FieldInfoList[fieldIndex];
+						if( field.FieldType.Equals(typeof(string)) )
+							field.SetValue( outTs[tmpRecord] , GetDataByIndex ( tmpRecord , FieldIndexList[fieldIndex]));
+						else if( field.FieldType.Equals(typeof(int)) )
+							field.SetValue( outTs[tmpRecord] , GetIntDataByIndex ( tmpRecord , FieldIndexList[fieldIndex]));
+						else if( field.FieldType.Equals(typeof(float)) )
+							field.SetValue( outTs[tmpRecord] , GetFloatDataByIndex ( tmpRecord , FieldIndexList[fieldIndex]));
+						else if(field.FieldType.Equals(typeof(bool)) )
 						{
-							string tmpstring = GetDataByIndex(tmpRecord , FieldIndexList[filedIndex]);
+							string tmpstring = GetDataByIndex(tmpRecord , FieldIndexList[fieldIndex]);
 							// Only "1", "true" and "TRUE" count as true; anything else, including
 							// "True", is false.
 							if(tmpstring =="1"||tmpstring =="true"||tmpstring =="TRUE")
-							filed.SetValue( outTs[tmpRecord] , true );
+							field.SetValue( outTs[tmpRecord] , true );
 							else
-							filed.SetValue( outTs[tmpRecord] , false );
+							field.SetValue( outTs[tmpRecord] , false );
 						}
 					}
 				}
