@@ -57,7 +57,8 @@ namespace SyreVik.Tests
 			Assert.True(new DataTable("Enabled\ntrue\n").CreateDataObjectByTable<Row>()[0].Enabled);
 			CultureInfo culture = CultureInfo.CurrentCulture;
 			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-			try { Assert.Equal(new[] { 2.5f, 2.5f }, new[] { new DataTable(Csv).GetFloatData(0, "Price"), new DataTable(Csv).CreateDataObjectByTable<Row>()[0].Price }); }
+			DataTable table = new DataTable(Csv);
+			try { Assert.Equal(new[] { 2.5f, 2.5f }, new[] { table.GetFloatData(0, "Price"), table.CreateDataObjectByTable<Row>()[0].Price }); }
 			finally { CultureInfo.CurrentCulture = culture; }
 		}
 
